@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+using Prime31;
+
+/// <summary>
+/// The products on sale and their prices, and the listener for the billing service. A paid
+/// purchase goes to AdsManager, which answers the game through ExternalInterfaceHandler.OnReturn.
+/// </summary>
+public class InAppPurchaseManager : MonoBehaviour
+{
+	#region Products
+	/// <summary>
+	/// Product ids; index i is the product of eBUTTON_CALL_STATE.MiniPack + i.
+	/// </summary>
+	public static string[] allSkus = new string[]
+	{
+		"com.skateskate3d.minipack",
+		"com.skateskate3d.boosterpack",
+		"com.skateskate3d.superpack",
+		"com.skateskate3d.propack",
+		"com.skateskate3d.megapack",
+		"com.skateskate3d.ultrapack",
+		"com.skateskate3d.removeads",
+		"com.skateskate3d.unlockalllevels"
+	};
+
+	/// <summary>
+	/// Price text of each product, parallel to allSkus.
+	/// </summary>
+	public static string[] allPrices = new string[]
+	{
+		"$0.99", "$1.99", "$2.99", "$4.99", "$9.99", "$19.99", "$1.99", "$2.99"
+	};
+
+	/// <summary>
+	/// Coins each product gives, parallel to allSkus; RemoveAds and UnlockAllLevels give none.
+	/// </summary>
+	public static int[] allCoins = new int[]
+	{
+		GlobalVariables._iShop1, GlobalVariables._iShop2, GlobalVariables._iShop3,
+		GlobalVariables._iShop4, GlobalVariables._iShop5, GlobalVariables._iShop6, 0, 0
+	};
+
+	const int _iUnlockAllLevelsIndex = 7;
+
+	public static string GetPrice(int i)
+	{
+		if (i < 0 || i >= allPrices.Length)
+		{
+			return string.Empty;
+		}
+		return allPrices[i];
+	}
+
+	/// <summary>
+	/// Index in allSkus of a purchase request, -1 when the state is not a product.
+	/// </summary>
+	public static int GetSkuIndex(eBUTTON_CALL_STATE state)
+	{
+		int _index = (int)state - (int)eBUTTON_CALL_STATE.MiniPack;
+		if (_index < 0 || _index >= allSkus.Length)
+		{
+			return -1;
+		}
+		return _index;
+	}
+	#endregion
+
+	#region Unity lifecycle
+	void OnEnable()
+	{
+		GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
+	}
+
+	void OnDisable()
+	{
+		GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
+	}
+	#endregion
+
+	#region Billing events
+	void purchaseSucceededEvent(GooglePurchase purchase)
+	{
+		int _index = Array.IndexOf(allSkus, purchase.productId);
+		Debug.Log("purchaseSucceededEvent : " + purchase.productId + " index : " + _index);
+		if (_index < 0)
+		{
+			return;
+		}
+		if (_index == _iUnlockAllLevelsIndex)
+		{
+			AdsManager.myScript.UnlockAll_Levels();
+		}
+		else
+		{
+			AdsManager.myScript.InAppPacks_Succes(allCoins[_index]);
+		}
+	}
+
+	void purchaseFailedEvent(string error, int response)
+	{
+		Debug.Log("purchaseFailedEvent : " + error + " response : " + response);
+	}
+	#endregion
+}
