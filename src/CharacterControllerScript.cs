@@ -556,7 +556,7 @@ public class CharacterControllerScript : MonoBehaviour {
 					{
 						AnimationToPlay(e_CHAR_ANIMATION_STATE.JUMP);
             }
-					_fRotaionAngle = 0f;
+					_fRotaionAngle = _characterTargetRot.z > 180f ? 360f : 0f;
 					_characterTargetRot.z = Mathf.Lerp(_characterTargetRot.z, _fRotaionAngle, Time.deltaTime);
 				}
             }

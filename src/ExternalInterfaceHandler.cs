@@ -14,7 +14,7 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	/// <summary>
 	/// The game's page on the store, opened by the Rateit request.
 	/// </summary>
-	public const string _sStorePageURL = "https://play.google.com/store/apps/details?id=com.examplestudio.skateskate3d";
+	public const string _sStorePageURL = "https://play.google.com/store/apps/details?id=com.example.skategame";
 
 	#region Pending call
 	eBUTTON_CALL_STATE mPendingState = eBUTTON_CALL_STATE.None;

@@ -363,14 +363,13 @@ public class GameManager : MonoBehaviour
                             PlayerPrefs.SetInt(GlobalVariables._iUnlockedLevel, GlobalVariables._iSelectedLevel + 1);
                         }
 
-                        // Skipping from level 20 restarts from level 1. OnNextClick then moves to
-                        // level 2.
+                        // Skipping from level 20 restarts from level 1: OnNextClick adds one to 0.
                         if (GlobalVariables._iSelectedLevel != 20)
                         {
                             OnNextClick();
                         }
                         else {
-                            GlobalVariables._iSelectedLevel = 1; OnNextClick();
+                            GlobalVariables._iSelectedLevel = 0; OnNextClick();
                         }
                     }
                     else {

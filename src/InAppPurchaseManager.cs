@@ -14,14 +14,14 @@ public class InAppPurchaseManager : MonoBehaviour
 	/// </summary>
 	public static string[] allSkus = new string[]
 	{
-		"com.skateskate3d.minipack",
-		"com.skateskate3d.boosterpack",
-		"com.skateskate3d.superpack",
-		"com.skateskate3d.propack",
-		"com.skateskate3d.megapack",
-		"com.skateskate3d.ultrapack",
-		"com.skateskate3d.removeads",
-		"com.skateskate3d.unlockalllevels"
+		"com.example.skategame.minipack",
+		"com.example.skategame.boosterpack",
+		"com.example.skategame.superpack",
+		"com.example.skategame.propack",
+		"com.example.skategame.megapack",
+		"com.example.skategame.ultrapack",
+		"com.example.skategame.removeads",
+		"com.example.skategame.unlockalllevels"
 	};
 
 	/// <summary>

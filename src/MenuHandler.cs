@@ -112,15 +112,16 @@ public class MenuHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Offers the rate prompt only past level 2, on every third counted visit (3, 6, 9...), and
-    /// only while the stored rate status is still 0. A count of 0 never triggers it.
+    /// Counts the menu visits past level 2 and offers the rate prompt on every third (3, 6, 9...),
+    /// only while the stored rate status is still 0.
     /// </summary>
     void CheckForRate()
     {
         if (PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel) <= 2)
             return;
 
-        int _val = PlayerPrefs.GetInt(GlobalVariables._rateMenuCount);
+        int _val = PlayerPrefs.GetInt(GlobalVariables._rateMenuCount) + 1;
+        PlayerPrefs.SetInt(GlobalVariables._rateMenuCount, _val);
         int _status = PlayerPrefs.GetInt(GlobalVariables._rateStatus);
         Debug.Log("Rate Count - " + _val + " STATUS " + _status);
 

@@ -59,7 +59,7 @@ public class PopUpEffects : MonoBehaviour {
 			{
 				_StarVisibleCount = 2;
 			}
-			else if(timerScore == 100)
+			else if(timerScore == 150)
 			{
 				_StarVisibleCount = 1;
 			}

@@ -19,8 +19,8 @@ public class gameConfigs : MonoBehaviour
 	public static float LcAdDelay = 1f;
 	public static float LfAdDelay = 1f;
 
-	public string gameName = "Skate Skate 3D";
-	public string shareIconLink = "https://www.example.com/skateskate3d/icon.png";
+	public string gameName = "Skate Game";
+	public string shareIconLink = "https://www.example.com/skategame/icon.png";
 
 	const string FeedbackAddress = "support@example.com";
 

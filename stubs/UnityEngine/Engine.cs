@@ -35,7 +35,8 @@ namespace UnityEngine
 		/// <summary>Forgets every object, timer and scene, and reloads PlayerPrefs.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parent == null) DestroyGameObject(go);
 			objects = new List<GameObject>(); scripts = new List<MonoBehaviour>(); invokes = new List<Invocation>();
 			coroutines = new List<Coroutine>(); loads = new List<AsyncOperation>(); toWake = new List<GameObject>();
 			holdWake = 0; pendingScene = null; SceneName = ""; QuitRequested = false; ErrorCount = 0;
