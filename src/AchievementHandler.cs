@@ -11,11 +11,6 @@ public class AchievementHandler : MonoBehaviour
 	#region Unity lifecycle
 	void Awake()
 	{
-		if (Instance && Instance != this)
-		{
-			Destroy(gameObject);
-			return;
-		}
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
 	}

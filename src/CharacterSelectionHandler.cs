@@ -21,10 +21,7 @@ public class CharacterSelectionHandler : MonoBehaviour
 	{
 		GlobalVariables.mCurrentScene = e_SCENE_STATE.STATE_CHARACTER;
 		GlobalVariables.mMenuState = e_MENU_STATE.MAIN;
-		if (SoundManager.staticscript_soundMgr)
-		{
-			SoundManager.staticscript_soundMgr.BgSounds();
-		}
+		SoundManager.staticscript_soundMgr.BgSounds();
 		UpdateCoinCount();
 	}
 	#endregion

@@ -21,10 +21,7 @@ public class EndPointScript : MonoBehaviour
 	public IEnumerator waitforblast()
 	{
 		yield return new WaitForSeconds(_blastDelay);
-		if (SoundManager.staticscript_soundMgr)
-		{
-			SoundManager.staticscript_soundMgr.FireWorks();
-		}
+		SoundManager.staticscript_soundMgr.FireWorks();
 	}
 	#endregion
 }

@@ -19,18 +19,11 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	#region Pending call
 	eBUTTON_CALL_STATE mPendingState = eBUTTON_CALL_STATE.None;
 	Action<eBUTTON_CALL_STATE, string> mPendingCallback;
-	bool mb_IsCallPending;
 	#endregion
 
 	#region Unity lifecycle
 	void Awake()
 	{
-		// A second copy (the first scene built again) gives way to the one already kept.
-		if (Instance && Instance != this)
-		{
-			Destroy(gameObject);
-			return;
-		}
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
 	}
@@ -43,7 +36,6 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	/// </summary>
 	public void OnExternalCallFromGame(eBUTTON_CALL_STATE state, string value, Action<eBUTTON_CALL_STATE, string> callback, eACHIEVEMENTS_STATE achievement = eACHIEVEMENTS_STATE.None, eADS_STATE ads = eADS_STATE.None)
 	{
-		Debug.Log("ExternalCall : " + state + " value : " + value + " ads : " + ads);
 		switch (state)
 		{
 		case eBUTTON_CALL_STATE.ShowFullScreenAds:
@@ -86,27 +78,11 @@ public class ExternalInterfaceHandler : MonoBehaviour
 			AdsManager.HideGPlusBtn();
 			break;
 		case eBUTTON_CALL_STATE.SubmitScore:
-			long _lScore;
-			if (long.TryParse(value, out _lScore))
-			{
-				AdsManager.myScript.PushLeaderBoardScore(_lScore);
-			}
-			else
-			{
-				Debug.Log("SubmitScore : not a score : " + value);
-			}
+			AdsManager.myScript.PushLeaderBoardScore(long.Parse(value));
 			break;
 		case eBUTTON_CALL_STATE.VideoAds:
-			int _iVideoType;
-			if (int.TryParse(value, out _iVideoType))
-			{
-				RememberCall(state, callback);
-				BtnAct_AdsRelated.myScript.Call_RewardVideo(_iVideoType);
-			}
-			else
-			{
-				Debug.Log("VideoAds : not a video type : " + value);
-			}
+			RememberCall(state, callback);
+			BtnAct_AdsRelated.myScript.Call_RewardVideo(int.Parse(value));
 			break;
 		case eBUTTON_CALL_STATE.MiniPack:
 		case eBUTTON_CALL_STATE.BoosterPack:
@@ -126,11 +102,6 @@ public class ExternalInterfaceHandler : MonoBehaviour
 		case eBUTTON_CALL_STATE.Exit:
 			Application.Quit();
 			break;
-		}
-
-		if (achievement != eACHIEVEMENTS_STATE.None && AchievementHandler.Instance)
-		{
-			AchievementHandler.Instance.CheckForAchievements(achievement);
 		}
 	}
 
@@ -161,7 +132,6 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	{
 		mPendingState = state;
 		mPendingCallback = callback;
-		mb_IsCallPending = true;
 	}
 
 	public void OnRate1()
@@ -189,19 +159,11 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	/// </summary>
 	public void OnReturn(string s)
 	{
-		if (!mb_IsCallPending)
-		{
-			Debug.Log("OnReturn : no call waiting : " + s);
-			return;
-		}
-		eBUTTON_CALL_STATE _state = mPendingState;
 		Action<eBUTTON_CALL_STATE, string> _callback = mPendingCallback;
-		mPendingState = eBUTTON_CALL_STATE.None;
 		mPendingCallback = null;
-		mb_IsCallPending = false;
 		if (_callback != null)
 		{
-			_callback(_state, s);
+			_callback(mPendingState, s);
 		}
 	}
 	#endregion
