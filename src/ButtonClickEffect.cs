@@ -22,10 +22,7 @@ public class ButtonClickEffect : MonoBehaviour
 	/// </summary>
 	public IEnumerator FillEffect(float from, float to, float time, float delay, iTween.EaseType ease)
 	{
-		if (delay > 0)
-		{
-			yield return new WaitForSeconds(delay);
-		}
+		yield return new WaitForSeconds(delay);
 		OnFillUpdate(from);
 		iTween.ValueTo(gameObject, iTween.Hash("from", from, "to", to, "time", time, "easetype", ease, "onupdate", "OnFillUpdate", "onupdatetarget", gameObject));
 		yield return new WaitForSeconds(time);
@@ -36,14 +33,7 @@ public class ButtonClickEffect : MonoBehaviour
 	/// </summary>
 	public void OnFillUpdate(float val)
 	{
-		if (!_fillImage)
-		{
-			_fillImage = GetComponent<Image>();
-		}
-		if (_fillImage)
-		{
-			_fillImage.fillAmount = val;
-		}
+		_fillImage.fillAmount = val;
 	}
 	#endregion
 }

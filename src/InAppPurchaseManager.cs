@@ -45,24 +45,15 @@ public class InAppPurchaseManager : MonoBehaviour
 
 	public static string GetPrice(int i)
 	{
-		if (i < 0 || i >= allPrices.Length)
-		{
-			return string.Empty;
-		}
 		return allPrices[i];
 	}
 
 	/// <summary>
-	/// Index in allSkus of a purchase request, -1 when the state is not a product.
+	/// Index in allSkus of a purchase request.
 	/// </summary>
 	public static int GetSkuIndex(eBUTTON_CALL_STATE state)
 	{
-		int _index = (int)state - (int)eBUTTON_CALL_STATE.MiniPack;
-		if (_index < 0 || _index >= allSkus.Length)
-		{
-			return -1;
-		}
-		return _index;
+		return (int)state - (int)eBUTTON_CALL_STATE.MiniPack;
 	}
 	#endregion
 
@@ -84,11 +75,6 @@ public class InAppPurchaseManager : MonoBehaviour
 	void purchaseSucceededEvent(GooglePurchase purchase)
 	{
 		int _index = Array.IndexOf(allSkus, purchase.productId);
-		Debug.Log("purchaseSucceededEvent : " + purchase.productId + " index : " + _index);
-		if (_index < 0)
-		{
-			return;
-		}
 		if (_index == _iUnlockAllLevelsIndex)
 		{
 			AdsManager.myScript.UnlockAll_Levels();

@@ -77,7 +77,6 @@ namespace Prime31
 	public static class GPGManager
 	{
 		public static event Action<string> authenticationSucceededEvent;
-		public static event Action<string> authenticationFailedEvent;
 
 		internal static void RaiseAuthenticationSucceeded(string playerName)
 		{

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Prime31;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
@@ -12,6 +14,14 @@ using Xunit;
 /// at launch, the services object and the menu scene. Commands are the host's typed commands.</summary>
 public abstract class GameTest : IDisposable
 {
+	/// <summary>The statics of GlobalVariables and GameConfigs2015 as at launch, copied before any test runs:
+	/// .NET runs a type initializer once only (invoking it again does nothing), so each test puts these back.</summary>
+	static readonly (FieldInfo field, object value)[] launchStatics = new[] { typeof(GlobalVariables), typeof(GameConfigs2015) }
+		.SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null)))).ToArray();
+
+	static object Copy(object value) => value is IList list ? Activator.CreateInstance(value.GetType(), list) : value;
+
 	protected readonly StringWriter log = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
@@ -19,7 +29,7 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "skate-tests", Guid.NewGuid() + ".txt"));
 		Engine.Reset();
-		foreach (Type t in new[] { typeof(GlobalVariables), typeof(GameConfigs2015) }) t.TypeInitializer.Invoke(null, null);
+		foreach (var (field, value) in launchStatics) field.SetValue(null, Copy(value));
 		PlayGameServices.Reset();
 		GoogleIAB.setTestPurchasesPaid(false);
 		CrossPlatformInputManager.SetAxis("Horizontal", 0);
