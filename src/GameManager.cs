@@ -932,6 +932,7 @@ public class GameManager : MonoBehaviour
             // A stunt type not listed above adds 0 xp but still plays the cheer sound and
             // animation.
             GlobalVariables._iCurrentStuntScore += value;
+            _StuntText.GetComponent<Text>().text = _stuntVal;
             UpdateTargetValues();
             SoundManager.staticscript_soundMgr.CheersSound();
             _airTimeText.GetComponent<FontAnimationScripts>().FontEntryAnimation();

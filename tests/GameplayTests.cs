@@ -134,6 +134,7 @@ public class GameplayTests : GameTest
 		Until(() => GlobalVariables._iCurrentStuntScore > 0);
 		Run("axis Vertical 0", "grab none");
 		Assert.Equal(150, GlobalVariables._iCurrentStuntScore);
+		Assert.Equal("Front Flip +150xp", Text("Stunt"));
 		Assert.Contains("[signin] unlockAchievement ACHIEVEMENT_ID_9", Log);
 		Until(() => GlobalVariables.mb_isGrounded);
 		Run("wait 1");
@@ -146,6 +147,7 @@ public class GameplayTests : GameTest
 		Until(() => GlobalVariables._iCurrentStuntScore > 0);
 		Run("axis Horizontal 0");
 		Assert.Equal(150, GlobalVariables._iCurrentStuntScore);
+		Assert.Equal("Rotate 360 +150xp", Text("Stunt"));
 		Assert.Contains("[signin] unlockAchievement ACHIEVEMENT_ID_7", Log);
 		Until(() => GlobalVariables.mb_isGrounded);
 		Run("wait 1");
