@@ -267,23 +267,31 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject MenuPopup(string name, GameObject parent, string title, params string[] buttons)
+	/// <summary>A hidden popup: its title and a labelled object for each button.</summary>
+	static GameObject Popup(string name, GameObject parent, string title, string[] buttons, out Image titleImage, out GameObject[] items)
 	{
 		GameObject p = Obj(name, parent, false);
+		titleImage = Img("Title", p);
+		titleImage.gameObject.AddComponent<Text>().text = title;
+		items = Many(buttons.Length, i => Label(buttons[i], p, buttons[i]).gameObject);
+		return p;
+	}
+
+	static GameObject MenuPopup(string name, GameObject parent, string title, params string[] buttons)
+	{
+		GameObject p = Popup(name, parent, title, buttons, out Image titleImage, out GameObject[] items);
 		MenuPopUpEffects fx = p.AddComponent<MenuPopUpEffects>();
-		fx._Title = Img("Title", p);
-		fx._Title.gameObject.AddComponent<Text>().text = title;
-		fx._PopUpAnimation = Many(buttons.Length, i => Label(buttons[i], p, buttons[i]).gameObject);
+		fx._Title = titleImage;
+		fx._PopUpAnimation = items;
 		return p;
 	}
 
 	static GameObject GamePopup(string name, GameObject parent, string title, params string[] buttons)
 	{
-		GameObject p = Obj(name, parent, false);
+		GameObject p = Popup(name, parent, title, buttons, out Image titleImage, out GameObject[] items);
 		PopUpEffects fx = p.AddComponent<PopUpEffects>();
-		fx._Title = Img("Title", p);
-		fx._Title.gameObject.AddComponent<Text>().text = title;
-		fx._PopUpAnimation = Many(buttons.Length, i => Label(buttons[i], p, buttons[i]).gameObject);
+		fx._Title = titleImage;
+		fx._PopUpAnimation = items;
 		return p;
 	}
 

@@ -41,6 +41,7 @@ public abstract class GameTest : IDisposable
 	{
 		Console.SetOut(console);
 		File.Delete(PlayerPrefs.FilePath);
+		Assert.Equal(0, Engine.ErrorCount);
 	}
 
 	/// <summary>Starts the game; prefs given as key=value pairs are saved before it starts.</summary>
