@@ -57,7 +57,7 @@ public class CharacterSelectionHandler : MonoBehaviour
 				GlobalVariables.mMenuState = e_MENU_STATE.NONE;
 				ShowShopPage();
 			}
-			else if (_isBack && !_ShopUI.activeSelf)
+			else if (_isBack)
 			{
 				GlobalVariables.mMenuState = e_MENU_STATE.NONE;
 				OnBackClick();

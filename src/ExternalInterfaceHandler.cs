@@ -149,7 +149,7 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	/// </summary>
 	public string getStringForBuyButtons(int i)
 	{
-		return InAppPurchaseManager.GetPrice(i);
+		return InAppPurchaseManager.allPrices[i];
 	}
 	#endregion
 

@@ -43,11 +43,6 @@ public class InAppPurchaseManager : MonoBehaviour
 
 	const int _iUnlockAllLevelsIndex = 7;
 
-	public static string GetPrice(int i)
-	{
-		return allPrices[i];
-	}
-
 	/// <summary>
 	/// Index in allSkus of a purchase request.
 	/// </summary>
@@ -61,13 +56,11 @@ public class InAppPurchaseManager : MonoBehaviour
 	void OnEnable()
 	{
 		GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
-		GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
 	}
 
 	void OnDisable()
 	{
 		GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
-		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
 	}
 	#endregion
 
@@ -83,11 +76,6 @@ public class InAppPurchaseManager : MonoBehaviour
 		{
 			AdsManager.myScript.InAppPacks_Succes(allCoins[_index]);
 		}
-	}
-
-	void purchaseFailedEvent(string error, int response)
-	{
-		Debug.Log("purchaseFailedEvent : " + error + " response : " + response);
 	}
 	#endregion
 }

@@ -26,7 +26,7 @@ public static class PlayerPrefsX
 
 	public static void SetIntArray(string key, int[] values)
 	{
-		string[] parts = new string[values == null ? 0 : values.Length];
+		string[] parts = new string[values.Length];
 		for (int i = 0; i < parts.Length; i++)
 		{
 			parts[i] = values[i].ToString(CultureInfo.InvariantCulture);

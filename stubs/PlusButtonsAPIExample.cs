@@ -6,8 +6,6 @@ public class PlusButtonsAPIExample : MonoBehaviour
 {
 	public static PlusButtonsAPIExample mee;
 
-	public bool isShowing;
-
 	void Awake()
 	{
 		mee = this;
@@ -15,13 +13,11 @@ public class PlusButtonsAPIExample : MonoBehaviour
 
 	public void ShoweButtons()
 	{
-		isShowing = true;
 		Debug.Log("[plus] buttons shown");
 	}
 
 	public void HideButtons()
 	{
-		isShowing = false;
 		Debug.Log("[plus] buttons hidden");
 	}
 }

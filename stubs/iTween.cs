@@ -3,7 +3,6 @@
 // after its delay, eased, looping or ping-ponging as asked, and ends exactly on the target value.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,8 +15,6 @@ public class iTween : MonoBehaviour
 
 	const string CameraFadeName = "iTween Camera Fade";
 
-	// The running tweens that a newer one of the same kind on the same object replaces.
-	static readonly List<iTween> running = new List<iTween>();
 	static GameObject cameraFade;
 
 	Kind kind;
@@ -29,7 +26,6 @@ public class iTween : MonoBehaviour
 	LoopType loopType = LoopType.none;
 	bool isLocal;
 	bool started;
-	bool stopped;
 
 	Vector3 fromVec;
 	Vector3 toVec;
@@ -93,10 +89,6 @@ public class iTween : MonoBehaviour
 
 	public static void CameraFadeTo(float amount, float time)
 	{
-		if (!cameraFade)
-		{
-			return;
-		}
 		Launch(cameraFade, Hash("alpha", amount, "time", time), Kind.Fade);
 	}
 
@@ -106,14 +98,6 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, Hashtable args, Kind kind)
 	{
-		if (!target)
-		{
-			return;
-		}
-		if (args == null)
-		{
-			args = new Hashtable();
-		}
 		if (kind != Kind.Value)
 		{
 			StopSameKind(target, kind);
@@ -133,21 +117,18 @@ public class iTween : MonoBehaviour
 			tween.loopType = (LoopType)args["looptype"];
 		}
 		tween.isLocal = args.Contains("islocal") && Convert.ToBoolean(args["islocal"]);
-		running.Add(tween);
 	}
 
+	/// <summary>
+	/// A newer tween of the same kind replaces the ones running on the object.
+	/// </summary>
 	static void StopSameKind(GameObject target, Kind kind)
 	{
-		for (int i = running.Count - 1; i >= 0; i--)
+		foreach (iTween other in target.GetComponents<iTween>())
 		{
-			iTween other = running[i];
-			if (!other)
+			if (Group(other.kind) == Group(kind))
 			{
-				running.RemoveAt(i);
-			}
-			else if (other.gameObject == target && Group(other.kind) == Group(kind))
-			{
-				other.Stop();
+				Destroy(other);
 			}
 		}
 	}
@@ -157,19 +138,8 @@ public class iTween : MonoBehaviour
 		return kind == Kind.MoveBy ? Kind.Move : kind;
 	}
 
-	void Stop()
-	{
-		stopped = true;
-		running.Remove(this);
-		Destroy(this);
-	}
-
 	void Update()
 	{
-		if (stopped)
-		{
-			return;
-		}
 		runTime += Time.deltaTime;
 		if (runTime < delay)
 		{
@@ -277,7 +247,7 @@ public class iTween : MonoBehaviour
 		{
 			SetVector(toVec);
 		}
-		Stop();
+		Destroy(this);
 	}
 
 	void SetVector(Vector3 v)

@@ -82,12 +82,13 @@ namespace UnityEngine
 					foreach (Collider c in go.GetComponents<Collider>()) yield return c;
 		}
 
-		/// <summary>The top of the highest solid box over whose footprint the point stands, or 0.</summary>
-		internal static float GroundAt(Vector3 p)
+		/// <summary>The top of the highest solid box over whose footprint the point stands (of those topping out no
+		/// higher than ceiling), or 0.</summary>
+		internal static float GroundAt(Vector3 p, float ceiling = float.MaxValue)
 		{
 			float ground = 0f;
 			foreach (Collider c in Colliders())
-				if (c is BoxCollider box && !box.isTrigger && box.enabled && box.Over(p)) ground = Mathf.Max(ground, box.max.y);
+				if (c is BoxCollider box && !box.isTrigger && box.enabled && box.Over(p) && box.max.y <= ceiling) ground = Mathf.Max(ground, box.max.y);
 			return ground;
 		}
 
@@ -96,10 +97,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			if (direction.y >= 0) return false;
-			float ground = 0f;
-			foreach (Collider c in Colliders())
-				if (c is BoxCollider box && !box.isTrigger && box.enabled && box.Over(origin) && box.max.y <= origin.y + 0.01f)
-					ground = Mathf.Max(ground, box.max.y);
+			float ground = GroundAt(origin, origin.y + 0.01f);
 			if (ground > origin.y + 0.01f) return false;
 			hitInfo.point = new Vector3(origin.x, ground, origin.z);
 			hitInfo.normal = Vector3.up;
