@@ -29,21 +29,42 @@ public static class Program
 				GlobalVariables.mb_isGrabLeft = w[1] == "left";
 				GlobalVariables.mb_isGrabRight = w[1] == "right";
 				break;
-			case "swipe" when w.Length == 2: UnityEngine.Object.FindObjectOfType<SwipeControl>()?.Swipe(int.Parse(w[1])); break;
+			case "swipe" when w.Length == 2:
+				UnityEngine.Object.FindObjectOfType<SwipeControl>()?.Swipe(int.Parse(w[1]));
+				Engine.Step();	// a frame passes between a swipe and a tap
+				break;
 			case "wait" when w.Length == 2: Engine.Run(float.Parse(w[1])); break;
 			case "show": Show(); break;
 			default: Console.WriteLine("unknown command: " + line); break;
 		}
 	}
 
-	/// <summary>Calls a public method of the active script of that name, as a button's OnClick does. A button that
-	/// is not interactable takes no click.</summary>
+	/// <summary>What the scenes' buttons call: the handlers taking the button's name, the video and support buttons,
+	/// and BtnAct_AdsRelated's Call_ buttons.</summary>
+	static readonly string[] buttonMethods = { "OnButtonClick", "ButtonClick", "OnShopButtonClick", "OnWatchvideo_ExtraTimeClick", "CloseVideo", "onSupportClick" };
+
+	/// <summary>Calls a public method of the active script of that name, as a button's OnClick does. Only button
+	/// methods take clicks; none does while a rewarded video covers the screen, nor a named button that is hidden or
+	/// not interactable (the host's buttons are labels).</summary>
 	static void Click(string script, string method, string argument)
 	{
-		GameObject button = argument == null ? null : GameObject.Find(argument);
-		if (button && button.GetComponent<Button>() is Button b && !b.IsInteractable())
+		if (!buttonMethods.Contains(method) && !(script == "BtnAct_AdsRelated" && method.StartsWith("Call_")))
 		{
-			Console.WriteLine("button " + argument + " is not interactable");
+			Console.WriteLine(script + "." + method + " is not a button");
+			return;
+		}
+		if (GoogleMobileAdsDemoScript.myScript && GoogleMobileAdsDemoScript.myScript.IsInvoking("OnVideoFinished"))
+		{
+			Console.WriteLine("a video is playing");
+			return;
+		}
+		GameObject[] named = Engine.Objects().Where(o => o.name == argument && o.GetComponent<Text>()).ToArray();
+		GameObject[] shown = named.Where(o => o.activeInHierarchy).ToArray();
+		string refusal = named.Length > 0 && shown.Length == 0 ? "hidden"
+			: shown.Length > 0 && shown.All(o => o.GetComponent<Button>() is Button b && !b.IsInteractable()) ? "not interactable" : null;
+		if (refusal != null)
+		{
+			Console.WriteLine("button " + argument + " is " + refusal);
 			return;
 		}
 		MonoBehaviour target = Engine.Objects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>())

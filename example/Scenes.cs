@@ -158,6 +158,7 @@ public static class Scenes
 		InstructionsScript ins = instructions.AddComponent<InstructionsScript>();
 		ins._InsText = Label("Instruction", instructions);
 		ins._HandImgs = Many(6, i => Img("Hand" + i, instructions).gameObject);
+		Label("Ok", instructions, "Ok");
 
 		game._LevelFailedUI = GamePopup("LevelFailedPopup", canvas, "Level failed", "Retry", "Menu", "MoreGames");
 		game._LFText = Label("FailReason", game._LevelFailedUI);

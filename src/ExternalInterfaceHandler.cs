@@ -166,5 +166,13 @@ public class ExternalInterfaceHandler : MonoBehaviour
 			_callback(mPendingState, s);
 		}
 	}
+
+	/// <summary>
+	/// Drops the remembered call without answering it.
+	/// </summary>
+	public void ForgetCall()
+	{
+		mPendingCallback = null;
+	}
 	#endregion
 }

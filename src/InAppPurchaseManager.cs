@@ -4,7 +4,8 @@ using Prime31;
 
 /// <summary>
 /// The products on sale and their prices, and the listener for the billing service. A paid
-/// purchase goes to AdsManager, which answers the game through ExternalInterfaceHandler.OnReturn.
+/// purchase goes to AdsManager, which answers the game through ExternalInterfaceHandler.OnReturn;
+/// a refused one is forgotten there.
 /// </summary>
 public class InAppPurchaseManager : MonoBehaviour
 {
@@ -56,11 +57,13 @@ public class InAppPurchaseManager : MonoBehaviour
 	void OnEnable()
 	{
 		GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
 	}
 
 	void OnDisable()
 	{
 		GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
 	}
 	#endregion
 
@@ -76,6 +79,14 @@ public class InAppPurchaseManager : MonoBehaviour
 		{
 			AdsManager.myScript.InAppPacks_Succes(allCoins[_index]);
 		}
+	}
+
+	/// <summary>
+	/// A refused purchase gets no answer: its remembered call is dropped, so no later answer reaches it.
+	/// </summary>
+	void purchaseFailedEvent(string error, int response)
+	{
+		ExternalInterfaceHandler.Instance.ForgetCall();
 	}
 	#endregion
 }

@@ -61,6 +61,40 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
+	public void ClicksReachOnlyShownButtonsAndNoneWhileAVideoPlays()
+	{
+		Launch((Unlocked, 3));
+		int coins = 0;
+		void Unchanged()
+		{
+			Assert.Equal(coins, Coins);
+			Assert.Equal(3, PlayerPrefs.GetInt(Unlocked));
+			Assert.False(PlayerPrefs.HasKey("RemoveAdsConditionCheck"));
+		}
+		// Callbacks and services are no buttons, and a refused purchase takes no later answer.
+		Run("click MenuHandler OnButtonClick Shop", "wait 3", "click ShopPage OnShopButtonClick Mega", "click AdsManager InAppPacks_Succes 0",
+			"click ExternalInterfaceHandler OnReturn x", "click BtnAct_AdsRelated Call_RewardVideo 0", "wait 3");
+		Assert.Contains("AdsManager.InAppPacks_Succes is not a button", Log);
+		Unchanged();
+		// The video covers the screen until it ends, and its answer goes to the video.
+		Run("click ShopPage OnShopButtonClick Video", "wait 0.5", "click ShopPage OnShopButtonClick Levels", "wait 2");
+		Assert.Contains("a video is playing", Log);
+		coins = 500;
+		Unchanged();
+		// A hidden button takes no click: the daily bonus pays once.
+		Run("wait 4", "click MenuHandler OnButtonClick DailyBonus", "wait 4", "click MenuHandler OnButtonClick 1", "wait 4",
+			"click MenuHandler OnButtonClick DailyBonus", "wait 4", "click MenuHandler OnButtonClick 1", "wait 4");
+		Assert.Contains("button DailyBonus is hidden", Log);
+		coins += GlobalVariables._iDay1Bouns;
+		Unchanged();
+		// A frame passes after a swipe: Play is already refused on locked level 6.
+		Run("click MenuHandler OnButtonClick Play", "wait 4", "click LevelSelectHandler OnUnlockAllLevelSuccess", "swipe 5",
+			"click LevelSelectHandler OnButtonClick Play", "wait 4");
+		Assert.Equal("LevelSelectScene", Scene);
+		Unchanged();
+	}
+
+	[Fact]
 	public void PaidPurchasesInMenuLevelSelectAndCharacterSelection()
 	{
 		Launch((Unlocked, 3));
