@@ -21,6 +21,13 @@ public class CameraScript : MonoBehaviour
 		Instance = this;
 	}
 
+	// Time goes back to normal when the camera goes with its scene, so a level left during the slow
+	// motion leaves none behind.
+	void OnDisable()
+	{
+		Time.timeScale = 1f;
+	}
+
 	void Start () 
 	{
 		// A zero entry uses the far clip plane, so only layers 29 and 30 are culled early, at 75

@@ -382,7 +382,8 @@ public class CharacterControllerScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// A flip or spin is armed when its angle passes 210 to 220 degrees and awarded when it then
+    /// A flip or spin is armed when its angle passes 210 to 225 degrees (wider than one 10 degree
+    /// step, so a turn either way is armed) and awarded when it then
     /// reaches below 30 or above 320, so it counts roughly a half turn past the start in either
     /// direction.
     /// </summary>
@@ -392,7 +393,7 @@ public class CharacterControllerScript : MonoBehaviour {
 
         if (!isFlip)
         {
-            if (_characterTargetRot.z > 210f && _characterTargetRot.z < 220f)
+            if (_characterTargetRot.z > 210f && _characterTargetRot.z < 225f)
             {
                 isFlip = true;
             }
@@ -435,7 +436,7 @@ public class CharacterControllerScript : MonoBehaviour {
 
         if (!isRotate)
         {
-            if (_characterTargetRot.y > 210f && _characterTargetRot.y < 220f)
+            if (_characterTargetRot.y > 210f && _characterTargetRot.y < 225f)
             {
                 isRotate = true;
             }

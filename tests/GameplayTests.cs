@@ -155,6 +155,26 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
+	public void BackFlipWithAGrabAndALeftSpinAwardTheirXp()
+	{
+		Play(3);
+		TakeOff();
+		Run("grab right", "axis Vertical -1");
+		Until(() => GlobalVariables._iCurrentStuntScore > 0 || GlobalVariables.mb_isGrounded);
+		Run("axis Vertical 0", "grab none");
+		Assert.Equal(150, GlobalVariables._iCurrentStuntScore);
+
+		Until(() => GlobalVariables.mb_isGrounded);
+		Finish();
+		Retry();
+		TakeOff();
+		Run("axis Vertical 0", "axis Horizontal -1");
+		Until(() => GlobalVariables._iCurrentStuntScore > 0 || GlobalVariables.mb_isGrounded);
+		Run("axis Horizontal 0");
+		Assert.Equal(150, GlobalVariables._iCurrentStuntScore);
+	}
+
+	[Fact]
 	public void LandingUpsideDownFails()
 	{
 		Play(3);
@@ -485,6 +505,18 @@ public class GameplayTests : GameTest
 		Run("wait 1");
 		Assert.NotEqual(yaw, cam.eulerAngles.y, 1);
 		Assert.True(LooksAtSkater(cam));
+	}
+
+	[Fact]
+	public void LeavingTheLevelInItsSlowMotionRunsTheNextAtNormalSpeed()
+	{
+		Play(1);
+		SkateTo(131);
+		Run("click GameManager OnButtonClick Pause", "wait 4", "click GameManager OnButtonClick Retry", "wait 4");
+		Assert.Equal((eGAMESTATE.LevelFailed, 0.5f), (State, Time.timeScale));
+		Retry();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(eGAMESTATE.Playing, State);
 	}
 
 	[Fact]
