@@ -542,9 +542,7 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void SkippingTheLastLevelLandsOnLevelOne()
 	{
-		Launch((GlobalVariables._iUnlockedLevel, 20), (GlobalVariables._iTotalCoins, 600));
-		PlayLevel(20);
-		Run("click GameManager OnButtonClick Ok", "wait 1");
+		Play(20, (GlobalVariables._iTotalCoins, 600));
 		FailThrice();
 		Run("click GameManager OnButtonClick Yes", "wait 5");
 		Assert.Equal("LevelSelectScene", Scene);
