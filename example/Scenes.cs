@@ -162,7 +162,7 @@ public static class Scenes
 
 		game._LevelFailedUI = GamePopup("LevelFailedPopup", canvas, "Level failed", "Retry", "Menu", "MoreGames");
 		game._LFText = Label("FailReason", game._LevelFailedUI);
-		GameObject complete = game._LevelCompleteUI = GamePopup("LevelCompletePopup", canvas, "Level complete", "Next", "Retry", "Menu", "Share", "VideoAds", "Star1", "Star2", "Star3");
+		GameObject complete = game._LevelCompleteUI = GamePopup("LevelCompletePopup", canvas, "Level complete", "Next", "Retry", "Menu", "Share", "VideoAds", "Star1", "Star2", "Star3", "MoreGames");
 		PopUpEffects stars = complete.GetComponent<PopUpEffects>();
 		stars.isLevelComplete = true;
 		stars._OldStar = new Sprite { name = "StarEmpty" };
@@ -172,7 +172,7 @@ public static class Scenes
 		game._StuntScore = Label("StuntScore", complete);
 		game._TimeBonus = Label("TimeBonus", complete);
 		game._TotalScore = Label("TotalScore", complete);
-		game._PauseUI = GamePopup("PausePopup", canvas, "Paused", "Close", "Sound", "Retry", "Menu");
+		game._PauseUI = GamePopup("PausePopup", canvas, "Paused", "Close", "Sound", "Retry", "Menu", "MoreGames");
 		game._pauseMissionText = Label("PauseMission", game._PauseUI);
 		game._soundImg = Find(game._PauseUI, "Sound").AddComponent<Image>();
 		game._SkipLevelUI = GamePopup("SkipLevelPopup", canvas, "Skip this level for " + GlobalVariables._iCoinsRequiredForSkip + " coins?", "Yes", "No");
@@ -309,7 +309,7 @@ public static class Scenes
 		shop._DisplayCost = Many(6, i => Label((i == 0 ? "NoAds" : packs[i - 1]) + "Price", p));
 		shop._UnlockLevelsBtn = Label("Levels", p, "Unlock all levels").gameObject;
 		shop._RemoveAdsBtn = Label("NoAds", p, "Remove ads").gameObject;
-		shop._popUpEffects = new[] { shop._UnlockLevelsBtn, shop._RemoveAdsBtn, Label("Video", p, "Watch a video: +500 coins").gameObject, Label("Back", p, "Back").gameObject };
+		shop._popUpEffects = new[] { shop._UnlockLevelsBtn, shop._RemoveAdsBtn, Label("Video", p, "Watch a video: +500 coins").gameObject, Label("Back", p, "Back").gameObject, Label("MoreGames", p, "MoreGames").gameObject };
 		return p;
 	}
 

@@ -303,6 +303,8 @@ public class GameplayTests : GameTest
 		Assert.Equal(new[] { "StarFull", "StarFull", "StarFull" }, Stars());
 		Assert.Equal(2, PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel));
 		Assert.Contains("[signin] submitScore LEADERBOARD_ID " + Text("TotalScore"), Log);
+		Run("click GameManager OnButtonClick MoreGames");
+		Assert.Contains("[url] open https://play.google.com/store/apps/developer", Log);
 		Run("click GameManager OnButtonClick Next", "wait 5");
 		Assert.Equal("LevelSelectScene", Scene);
 		Assert.Equal(2, GlobalVariables._iSelectedLevel);
