@@ -146,6 +146,7 @@ public static class Scenes
 		game._airTimeText = Label("AirTime", hud).gameObject;
 		game._airTimeText.AddComponent<FontAnimationScripts>();
 		game._StuntText = Label("Stunt", hud).gameObject;
+		game._StuntText.AddComponent<FontAnimationScripts>();
 		game._GrabControls = Obj("GrabControls", canvas);
 		game._JoyStickController = Obj("Joystick", canvas);
 		game._WatchVideoUI = Obj("WatchVideoPopup", canvas, false);

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// On the air-time text: pops it in and scales it back out. GameManager invokes
-/// FontExitAnimation by name.
+/// On the air-time and stunt texts: pops them in; GameManager scales the air-time text back out by
+/// invoking FontExitAnimation by name.
 /// </summary>
 public class FontAnimationScripts : MonoBehaviour
 {

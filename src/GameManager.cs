@@ -916,7 +916,8 @@ public class GameManager : MonoBehaviour
                     _stuntVal = "Combo +" + value + "xp";
                     break;
                 case e_StuntType.e_STUNT_FGF_FF_BF:
-                    value = 300;
+                    value = 400;
+                    AchievementHandler.Instance.CheckForAchievements(eACHIEVEMENTS_STATE.Achievement10);
                         _stuntVal = "Combo +" + value + "xp";
                         break;
                 case e_StuntType.e_STUNT_FGF_BF:
@@ -935,7 +936,7 @@ public class GameManager : MonoBehaviour
             _StuntText.GetComponent<Text>().text = _stuntVal;
             UpdateTargetValues();
             SoundManager.staticscript_soundMgr.CheersSound();
-            _airTimeText.GetComponent<FontAnimationScripts>().FontEntryAnimation();
+            _StuntText.GetComponent<FontAnimationScripts>().FontEntryAnimation();
 
         }
     }

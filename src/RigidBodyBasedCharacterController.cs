@@ -11,19 +11,20 @@ public class RigidBodyBasedCharacterController : MonoBehaviour {
 	float v;
 	float h;
 
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 
 		v = CrossPlatformInputManager.GetAxis("Vertical");
 		h = CrossPlatformInputManager.GetAxis("Horizontal");
 		
-		if(transform.eulerAngles.y<75||transform.eulerAngles.y>285)
+		float y = transform.eulerAngles.y + h;
+		if(y<75||y>285)
 		{
 			transform.Rotate(0,h,0);
 			
 		}
 		
-		Vector3 targetDelta = transform.right * v*20;
+		Vector3 targetDelta = Vector3.right * v*20;
 		GetComponent<Rigidbody>().AddRelativeForce(targetDelta);
 	}
 }

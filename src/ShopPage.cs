@@ -113,7 +113,7 @@ public class ShopPage : MonoBehaviour {
 		}
 		
 		
-		iTween.MoveTo(_Title.gameObject,iTween.Hash("position", _titleOriginalPos,"time", 0.25f,"delay",0,"easetype", iTween.EaseType.easeInBack,"islocal",true));
+		iTween.MoveTo(_Title.gameObject,iTween.Hash("position", _titleStartPos,"time", 0.25f,"delay",0,"easetype", iTween.EaseType.easeInBack,"islocal",true));
 		yield return new WaitForSeconds(0.15f);
 		ButtonClickEffect _TitleScr = _BG.gameObject.GetComponent<ButtonClickEffect>();
 		if(_TitleScr)
@@ -121,7 +121,7 @@ public class ShopPage : MonoBehaviour {
 			StartCoroutine(_TitleScr.FillEffect(1, 0, 0.15f, 0.0f,iTween.EaseType.easeInOutCirc));
 		}
 		yield return new WaitForSeconds(0.1f);
-		iTween.ValueTo(this.gameObject,iTween.Hash("from", 0,"to", 0.5f, "time", 0.5f,"easetype",iTween.EaseType.easeInOutCirc, "onupdate","OnChnageVal","onupdatetarget",gameObject));
+		iTween.ValueTo(this.gameObject,iTween.Hash("from", 0.5f,"to", 0f, "time", 0.5f,"easetype",iTween.EaseType.easeInOutCirc, "onupdate","OnChnageVal","onupdatetarget",gameObject));
 		
 		yield return new WaitForSeconds(0.2f);
 		

@@ -48,7 +48,7 @@ public class SoundManager : MonoBehaviour {
 		if(PlayerPrefs.GetInt(GlobalVariables._sSoundStatus) == 0)
 		{
 			AudioListener.volume = 1;
-		}else if(PlayerPrefs.GetInt(GlobalVariables._sSoundStatus) == 0)
+		}else if(PlayerPrefs.GetInt(GlobalVariables._sSoundStatus) != 0)
 		{
 			AudioListener.volume = 0;
 		}

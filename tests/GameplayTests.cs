@@ -135,6 +135,8 @@ public class GameplayTests : GameTest
 		Run("axis Vertical 0", "grab none");
 		Assert.Equal(150, GlobalVariables._iCurrentStuntScore);
 		Assert.Equal("Front Flip +150xp", Text("Stunt"));
+		Assert.True(GameObject.Find("Stunt").transform.localScale.x < 1f); // the stunt text pops in, the air-time text stays
+		Assert.Equal(1f, GameObject.Find("AirTime").transform.localScale.x);
 		Assert.Contains("[signin] unlockAchievement ACHIEVEMENT_ID_9", Log);
 		Until(() => GlobalVariables.mb_isGrounded);
 		Run("wait 1");

@@ -287,8 +287,8 @@ namespace UnityEngine
 		#endregion
 
 		#region Frames
-		/// <summary>One frame: Start, Update, due Invokes and coroutines, scene loading, LateUpdate, then a
-		/// requested scene load.</summary>
+		/// <summary>One frame: Start, FixedUpdate (one physics step a frame), Update, due Invokes and coroutines,
+		/// scene loading, LateUpdate, then a requested scene load.</summary>
 		public static void Step()
 		{
 			Time.Advance();
@@ -298,6 +298,7 @@ namespace UnityEngine
 					mb.started = true;
 					if (Send(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
 				}
+			ForEachLive("FixedUpdate");
 			ForEachLive("Update");
 			foreach (Invocation i in invokes.ToArray())
 			{
