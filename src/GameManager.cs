@@ -363,8 +363,8 @@ public class GameManager : MonoBehaviour
                             PlayerPrefs.SetInt(GlobalVariables._iUnlockedLevel, GlobalVariables._iSelectedLevel + 1);
                         }
 
-                        // Skipping from level 20 restarts from level 1: OnNextClick adds one to 0.
-                        if (GlobalVariables._iSelectedLevel != 20)
+                        // Skipping from the last level restarts from level 1: OnNextClick adds one to 0.
+                        if (GlobalVariables._iSelectedLevel != GlobalVariables._iTotalLevel)
                         {
                             OnNextClick();
                         }
@@ -410,8 +410,6 @@ public class GameManager : MonoBehaviour
     #region OnVideoAdSuccess
     public void OnVideoAdSuccess_LC(eBUTTON_CALL_STATE _state, string status)
     {
-        int _TimeBonusScore = 0;
-
         int _iAvailCoins = PlayerPrefs.GetInt(GlobalVariables._iTotalCoins);
 
         switch (_state)
@@ -591,9 +589,7 @@ public class GameManager : MonoBehaviour
     #region Particle for PassThrough Collider and Pick up collider
     public void CreatParticles(e_PARTICLE_TAG particleTag, Vector3 pos, Quaternion rotation)
     {
-        {
-            GameObject pref = Instantiate(_BrokenParticle, pos, rotation) as GameObject;
-        }
+        Instantiate(_BrokenParticle, pos, rotation);
     }
     
     public void OnAnimationShowTrigger()
@@ -607,14 +603,14 @@ public class GameManager : MonoBehaviour
         _iAvailCoins = _iAvailCoins + 10;
         PlayerPrefs.SetInt(GlobalVariables._iTotalCoins, _iAvailCoins);
 
-        GameObject pref = Instantiate(_CircleParticle, pos, rotation) as GameObject;
+        Instantiate(_CircleParticle, pos, rotation);
 
-        GameObject ss = (GameObject)Instantiate(_CoinImcrementText);
+        GameObject coinText = Instantiate(_CoinImcrementText);
         Vector3 scrPos = Camera.main.WorldToScreenPoint(PlayerObj.transform.position) + new Vector3(50, 0, 0);
-        ss.GetComponent<RectTransform>().position = scrPos;
-        ss.transform.SetParent(_canvas.transform);
-        ss.GetComponent<Text>().text = "+10";
-        iTween.MoveBy(ss, iTween.Hash("y", 350f, "time", 2f, "easetype", iTween.EaseType.easeInOutQuint));
+        coinText.GetComponent<RectTransform>().position = scrPos;
+        coinText.transform.SetParent(_canvas.transform);
+        coinText.GetComponent<Text>().text = "+10";
+        iTween.MoveBy(coinText, iTween.Hash("y", 350f, "time", 2f, "easetype", iTween.EaseType.easeInOutQuint));
 
   
         int _iCircleCRoss = PlayerPrefs.GetInt("GAME_CIRCLEPASSTHROUGh");
@@ -653,7 +649,7 @@ public class GameManager : MonoBehaviour
     public void OnCoinHit(e_PARTICLE_TAG particleTag, Vector3 pos, Quaternion rotation)
     {
         SoundManager.staticscript_soundMgr.CoinSound();
-        GameObject pref = Instantiate(_CoinParticle, pos, rotation) as GameObject;
+        Instantiate(_CoinParticle, pos, rotation);
 
 
         int _iCoinCollect = PlayerPrefs.GetInt("GAME_COINCOLLECT");
@@ -668,12 +664,12 @@ public class GameManager : MonoBehaviour
 
         pos.z -= 1.0f;
         pos.x += 0.2f;
-        GameObject ss = (GameObject)Instantiate(_CoinImcrementText);
+        GameObject coinText = Instantiate(_CoinImcrementText);
        Vector3 scrPos = Camera.main.WorldToScreenPoint(PlayerObj.transform.position) + new Vector3(50, 0, 0);
-        ss.GetComponent<RectTransform>().position = scrPos;
-        ss.transform.SetParent(_canvas.transform);
+        coinText.GetComponent<RectTransform>().position = scrPos;
+        coinText.transform.SetParent(_canvas.transform);
 
-        iTween.MoveBy(ss, iTween.Hash("y", 350f, "time", 2f, "easetype", iTween.EaseType.easeInOutQuint));
+        iTween.MoveBy(coinText, iTween.Hash("y", 350f, "time", 2f, "easetype", iTween.EaseType.easeInOutQuint));
 
         int _iAvailCoins = PlayerPrefs.GetInt(GlobalVariables._iTotalCoins);
         _iAvailCoins++;
@@ -1093,7 +1089,7 @@ public class GameManager : MonoBehaviour
         {
             GlobalVariables._iCurrentTimeBonusScore = 250;
         }
-        else if (GlobalVariables._iTimeForLevel > 5f)
+        else if (GlobalVariables._iTimeForLevel > 5)
         {
             GlobalVariables._iCurrentTimeBonusScore = 150;
         }
@@ -1196,34 +1192,34 @@ public class GameManager : MonoBehaviour
     /// </summary>
     bool CheckForLevelCompleteOrFailed()
     {
-        bool _b_cc = false;
+        bool isTaskComplete = false;
         switch (GlobalVariables.mLevelType)
         {
             case e_LevelType.e_LEVEL_STUNT:
                 if (GlobalVariables._iCurrentStuntScore >= GlobalVariables._iPointsToScoreForLvl)
                 {
-                    _b_cc = true;
+                    isTaskComplete = true;
                 }
                 break;
             case e_LevelType.e_LEVEL_PASSTHROUGH:
                 if (GlobalVariables._iCollectabeCount >= GlobalVariables._iPassThroughPoints)
                 {
-                    _b_cc = true;
+                    isTaskComplete = true;
                 }
                 break;
             case e_LevelType.e_LEVEL_POINTS:
                 if (GlobalVariables._iCollectabeCount >= GlobalVariables._iPassThroughPoints)
                 {
-                    _b_cc = true;
+                    isTaskComplete = true;
                 }
                 break;
             case e_LevelType.e_LEVEL_RACE:
                 break;
             case e_LevelType.e_LEVEL_CHALLENGE:
-                _b_cc = true;
+                isTaskComplete = true;
                 break;
         }
-        return _b_cc;
+        return isTaskComplete;
     }
 
     #region LevelComplete UI
@@ -1256,8 +1252,7 @@ public class GameManager : MonoBehaviour
     #region CheckForRateLevel
     private bool CheckRate()
     {
-        bool _bcc = GameConfigs2015.RateLevels_ex.Contains(GlobalVariables._iSelectedLevel);
-        return _bcc;
+        return GameConfigs2015.RateLevels_ex.Contains(GlobalVariables._iSelectedLevel);
     }
     #endregion
 
@@ -1353,18 +1348,14 @@ public class GameManager : MonoBehaviour
 
     void OnRateClick()
     {
-        int _iToStatus = PlayerPrefs.GetInt(GlobalVariables._rateStatus);
-        _iToStatus = 1;
-        PlayerPrefs.SetInt(GlobalVariables._rateStatus, _iToStatus);
+        PlayerPrefs.SetInt(GlobalVariables._rateStatus, 1);
         ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.Rateit, string.Empty, null, eACHIEVEMENTS_STATE.None, eADS_STATE.None);
         CloseRatePopUp();
     }
 
     void OnLaterRateClick()
     {
-        int _iToStatus = PlayerPrefs.GetInt(GlobalVariables._rateLater);
-        _iToStatus = 1;
-        PlayerPrefs.SetInt(GlobalVariables._rateLater, _iToStatus);
+        PlayerPrefs.SetInt(GlobalVariables._rateLater, 1);
         CloseRatePopUp();
     }
     #endregion
