@@ -51,18 +51,18 @@ public class AchievementUnlocker : MonoBehaviour
 		
 		// Characters 1 to 4 stand for items, and '1' unlocks that item's achievement. Index 0 is
 		// never read, and the string needs at least five characters or indexing throws.
-		char[] fifaTeamsArray = PlayerPrefs.GetString(MyGamePrefs.Unlckd_Bows).ToCharArray();
+		char[] unlockedItems = PlayerPrefs.GetString(MyGamePrefs.Unlckd_Bows).ToCharArray();
 		
-		if(fifaTeamsArray[1] == '1')
+		if(unlockedItems[1] == '1')
 			PlayGameServices.unlockAchievement(GSConfig.ACH_6, true);
-		if(fifaTeamsArray[2] == '1')
+		if(unlockedItems[2] == '1')
 			PlayGameServices.unlockAchievement(GSConfig.ACH_7, true);
-		if(fifaTeamsArray[3] == '1')
+		if(unlockedItems[3] == '1')
 			PlayGameServices.unlockAchievement(GSConfig.ACH_8, true);
 
 		if(PlayerPrefs.GetInt(MyGamePrefs.Unlckd_Levels) >= 40)
 			PlayGameServices.unlockAchievement(GSConfig.ACH_9, true);
-	   if(fifaTeamsArray[4] == '1')
+	   if(unlockedItems[4] == '1')
 			PlayGameServices.unlockAchievement(GSConfig.ACH_10, true);
 		
 	}

@@ -566,8 +566,6 @@ public class CharacterControllerScript : MonoBehaviour {
         Vector3 _characterObjTargetRot = _CharacterObj.localEulerAngles;
         float _fLeanSpeed = 5f;
 
-        int X = (int)_characterObjTargetRot.x % 360;
-
         float xVelocity = 0f;
         // The lean becomes an offset around 90 degrees: 75 when steering right, 105 when steering
         // left, 90 when straight.

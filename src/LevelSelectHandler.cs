@@ -26,16 +26,16 @@ public class LevelSelectHandler : MonoBehaviour {
     /// </summary>
     void CheckAchievements()
     {
-        int scoreCount = PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel);
-        if (scoreCount >= 5)
+        int unlockedLevelCount = PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel);
+        if (unlockedLevelCount >= 5)
         {
             AchievementHandler.Instance.CheckForAchievements(eACHIEVEMENTS_STATE.Achievement1);
         }
-        if (scoreCount >= 10)
+        if (unlockedLevelCount >= 10)
         {
             AchievementHandler.Instance.CheckForAchievements(eACHIEVEMENTS_STATE.Achievement2);
         }
-        if (scoreCount >= 20)
+        if (unlockedLevelCount >= 20)
         {
             AchievementHandler.Instance.CheckForAchievements(eACHIEVEMENTS_STATE.Achievement3);
         } 

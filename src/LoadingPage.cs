@@ -32,7 +32,7 @@ public class LoadingPage : MonoBehaviour
 
     void LoadNextScene()
     {
-        StartCoroutine(loadLEvelTest());
+        StartCoroutine(loadLevel());
     }
 
     string getInstruction()
@@ -67,7 +67,7 @@ public class LoadingPage : MonoBehaviour
         }
         return ins;
     }
-    IEnumerator loadLEvelTest()
+    IEnumerator loadLevel()
     {
         // With no scene name the loader stops, and _async stays null, so Update never shows
         // progress.

@@ -309,35 +309,35 @@ public class MenuHandler : MonoBehaviour
     void claimDailyReward()
     {
         int _days = PlayerPrefs.GetInt(GlobalVariables._dailyBonusDaysCount);
-        int i = PlayerPrefs.GetInt(GlobalVariables._iTotalCoins);
+        int _iAvailCoins = PlayerPrefs.GetInt(GlobalVariables._iTotalCoins);
 
         if (_days == 1)
         {
-            i += GlobalVariables._iDay1Bouns;
+            _iAvailCoins += GlobalVariables._iDay1Bouns;
         }
         else if (_days == 2)
         {
-            i += GlobalVariables._iDay2Bouns;
+            _iAvailCoins += GlobalVariables._iDay2Bouns;
         }
         else if (_days == 3)
         {
-            i += GlobalVariables._iDay3Bouns;
+            _iAvailCoins += GlobalVariables._iDay3Bouns;
         }
         else if (_days == 4)
         {
-            i += GlobalVariables._iDay4Bouns;
+            _iAvailCoins += GlobalVariables._iDay4Bouns;
         }
         else if (_days == 5)
         {
-            i += GlobalVariables._iDay5Bouns;
+            _iAvailCoins += GlobalVariables._iDay5Bouns;
         }
         else if (_days == 6)
         {
-            i += GlobalVariables._iDay6Bouns;
+            _iAvailCoins += GlobalVariables._iDay6Bouns;
         }
 
         // Coins are stored as an int, so a very large total could overflow on adding the bonus.
-        PlayerPrefs.SetInt(GlobalVariables._iTotalCoins, i);
+        PlayerPrefs.SetInt(GlobalVariables._iTotalCoins, _iAvailCoins);
         PlayerPrefs.SetInt(GlobalVariables._dailyBonusClaimed, 1);
     }
 

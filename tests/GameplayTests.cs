@@ -533,7 +533,7 @@ public class GameplayTests : GameTest
 	}
 	#endregion
 
-	#region Mends (DESIGN.md section 7)
+	#region Mends
 	[Fact]
 	public void TimeBonusOf150ShowsOneStar()
 	{
