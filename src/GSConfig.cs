@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
 public class GSConfig : MonoBehaviour {
 
 	private static GSConfig obj;

@@ -2,11 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class TimerText : MonoBehaviour {
-	Text _textFile;
+	Text _timerText;
 
 	// Use this for initialization
 	void Start () {
-		_textFile = this.GetComponent<Text>();
+		_timerText = this.GetComponent<Text>();
 		Invoke("UpdateTimeValue",0.15f);
 	}
 	
@@ -16,13 +16,13 @@ public class TimerText : MonoBehaviour {
 			return;
 		int minutes = Mathf.FloorToInt(GlobalVariables._iTimeForLevel / 60F);
 		int seconds = GlobalVariables._iTimeForLevel % 60;
-		_textFile.text = "Time : "+minutes.ToString("00") + ":" + seconds.ToString("00");
+		_timerText.text = "Time : "+minutes.ToString("00") + ":" + seconds.ToString("00");
 	}
 
 	void UpdateTimeValue()
 	{
 		int minutes = Mathf.FloorToInt(GlobalVariables._iTimeForLevel / 60F);
 		int seconds = GlobalVariables._iTimeForLevel % 60;
-		_textFile.text = "Time : "+minutes.ToString("00") + ":" + seconds.ToString("00");
+		_timerText.text = "Time : "+minutes.ToString("00") + ":" + seconds.ToString("00");
 	}
 }
