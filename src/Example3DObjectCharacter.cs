@@ -13,16 +13,12 @@ public class Example3DObjectCharacter : MonoBehaviour
     private float swipeSmoothFactor = 1.0f;
     private float xDist;
     private float xDistFactor;
-    private float rememberYPos;
 
 	[SerializeField]
 	private GameObject CameraObj;
-	private float xx;
-	private float zz;
-	private float zz1;
-	private float yy;
-
-	private float sca, aa = 0.5f;
+	private float xPos;
+	private float zPos;
+	private float yPos;
 
 	void Start ()
 	{
@@ -80,11 +76,10 @@ public class Example3DObjectCharacter : MonoBehaviour
     {
         for (int i = 0; i < obj.Length; i++)
         {
-            xx = (minXPos + (i * (xDist * swipeSmoothFactor))) - (swipeCtrl.smoothValue * swipeSmoothFactor * xDist);
-            zz = 1.5f * (4  - Mathf.Clamp(Mathf.Abs(i - swipeCtrl.smoothValue), 0.0f, 4.0f));
-            yy = 0.4f * (1 - Mathf.Clamp(Mathf.Abs(i - swipeCtrl.smoothValue), 0.0f, 2.0f));
-			zz1 = 0.005f * (110 - Mathf.Clamp(Mathf.Abs(i - swipeCtrl.smoothValue), 0.0f, 4.0f));
-			obj[i].transform.localPosition = new Vector3(xx-1, yy, zz1);
+            xPos = (minXPos + (i * (xDist * swipeSmoothFactor))) - (swipeCtrl.smoothValue * swipeSmoothFactor * xDist);
+            yPos = 0.4f * (1 - Mathf.Clamp(Mathf.Abs(i - swipeCtrl.smoothValue), 0.0f, 2.0f));
+			zPos = 0.005f * (110 - Mathf.Clamp(Mathf.Abs(i - swipeCtrl.smoothValue), 0.0f, 4.0f));
+			obj[i].transform.localPosition = new Vector3(xPos-1, yPos, zPos);
         }
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 public class GSConfig : MonoBehaviour {
 
-	private static GSConfig obj;
+	private static GSConfig instance;
 	
 	public static string LeaderBoardID = "LEADERBOARD_ID";
 	public static string ACH_1 = "ACHIEVEMENT_ID_1";
@@ -33,7 +33,7 @@ public class GSConfig : MonoBehaviour {
 	void Awake()
 	{
 		// Each Awake overwrites this, so the newest instance wins.
-		obj = this;
+		instance = this;
     }
 
     

@@ -18,8 +18,8 @@ public class LoadingPage : MonoBehaviour
         ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.HideGPlus, string.Empty,null,eACHIEVEMENTS_STATE.None, eADS_STATE.None);
         GlobalVariables.mCurrentScene = e_SCENE_STATE.mLoadingScene;
         SoundManager.staticscript_soundMgr.BgSounds();
-        GameObject dum = new GameObject();
-        iTween.MoveTo(dum, iTween.Hash("x", 10, "time", 1f));
+        GameObject dummy = new GameObject();
+        iTween.MoveTo(dummy, iTween.Hash("x", 10, "time", 1f));
         isChangeScene = false;
         timerVal = 0;
         _Instruction.text = getInstruction();
@@ -37,35 +37,35 @@ public class LoadingPage : MonoBehaviour
 
     string getInstruction()
     {
-        string ins = string.Empty;
+        string instruction = string.Empty;
         // The int Range upper bound is exclusive, giving 0 to 6. Values 5 and 6 share a tip, so it
         // shows twice as often.
         int randomVal = UnityEngine.Random.Range(0, 7);
         if (randomVal == 0)
         {
-            ins = "Each track has alternative routes.Some are ideal for performaing tricks, others are good for speed.";
+            instruction = "Each track has alternative routes.Some are ideal for performaing tricks, others are good for speed.";
         }
         else if (randomVal == 1)
         {
-            ins = "Perform more stunts and earn coins.";
+            instruction = "Perform more stunts and earn coins.";
         }
         else if (randomVal == 2)
         {
-            ins = "Upgrade your character and have more chances to earn coins.";
+            instruction = "Upgrade your character and have more chances to earn coins.";
         }
         else if (randomVal == 3)
         {
-            ins = "Come back daily to get suprise gifts from daily bonus.";
+            instruction = "Come back daily to get suprise gifts from daily bonus.";
         }
         else if (randomVal == 4)
         {
-            ins = "10xp = 1 coins, So earn more points through stunts and earn more coins.";
+            instruction = "10xp = 1 coins, So earn more points through stunts and earn more coins.";
         }
         else if (randomVal == 5 || randomVal == 6)
         {
-            ins = "Perform combo stunts and get more XP points.";
+            instruction = "Perform combo stunts and get more XP points.";
         }
-        return ins;
+        return instruction;
     }
     IEnumerator loadLevel()
     {
