@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 4: playing a level in the game scene, through the host's typed commands.</summary>
+/// <summary>Playing a level in the game scene, through the host's typed commands.</summary>
 public class GameplayTests : GameTest
 {
 	#region Mission and instructions
