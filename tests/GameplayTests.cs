@@ -11,7 +11,7 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void MissionShowsTaskPictureAndGoalOfEachLevelTypeAndOkStartsPlay()
 	{
-		Launch((GlobalVariables._iUnlockedLevel, 20), ("IsLevel1InsOver", 1), ("IsLevel3InsOver", 1));
+		Launch((GlobalVariables._iUnlockedLevel, GlobalVariables._iTotalLevel), ("IsLevel1InsOver", 1), ("IsLevel3InsOver", 1));
 		string[] tasks = { "TASK : Collect 10 Coins.", "TASK : Pass through on 3 flag check points within time and earn coins.",
 			"TASK : Score 100xp by performing stunts.", "TASK : Follow directions as indicated and reach end point." };
 		string[] pictures = { "Mission1", "Mission2", "Mission0", "Mission3" };
@@ -364,20 +364,20 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void UnlockingNeverPassesTheLastLevelNorGoesBack()
 	{
-		Launch((GlobalVariables._iUnlockedLevel, 20));
+		Launch((GlobalVariables._iUnlockedLevel, GlobalVariables._iTotalLevel));
 		PlayLevel(4);
 		Run("click GameManager OnButtonClick Ok", "wait 1");
 		Finish();
 		Assert.Equal(eGAMESTATE.LevelComplete, State);
-		Assert.Equal(20, PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel));
+		Assert.Equal(GlobalVariables._iTotalLevel, PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel));
 		Run("click GameManager OnButtonClick Next", "wait 5", "swipe 15", "wait 1", "click LevelSelectHandler OnButtonClick Play", "wait 4",
 			"click CharacterSelectionHandler ButtonClick Play", "wait 4", "click GameManager OnButtonClick Ok", "wait 1");
-		Assert.Equal(20, GlobalVariables._iSelectedLevel);
+		Assert.Equal(GlobalVariables._iTotalLevel, GlobalVariables._iSelectedLevel);
 		Finish();
 		Assert.Equal(eGAMESTATE.LevelComplete, State);
-		Assert.Equal(20, PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel));
+		Assert.Equal(GlobalVariables._iTotalLevel, PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel));
 		Run("click GameManager OnButtonClick Next", "wait 5");
-		Assert.Equal(20, GlobalVariables._iSelectedLevel);
+		Assert.Equal(GlobalVariables._iTotalLevel, GlobalVariables._iSelectedLevel);
 	}
 	#endregion
 
@@ -425,7 +425,7 @@ public class GameplayTests : GameTest
 		int coins = Coins;
 		Assert.Equal(coins.ToString(), Text("AvailableCoins"));
 		Run("click GameManager OnButtonClick Yes", "wait 5");
-		Assert.Equal(coins - 500, Coins);
+		Assert.Equal(coins - GlobalVariables._iCoinsRequiredForSkip, Coins);
 		Assert.Equal(3, PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel));
 		Assert.Equal("LevelSelectScene", Scene);
 		Assert.Equal(3, GlobalVariables._iSelectedLevel);
@@ -533,7 +533,7 @@ public class GameplayTests : GameTest
 	}
 	#endregion
 
-	#region Mends
+	#region Edge cases
 	[Fact]
 	public void TimeBonusOf150ShowsOneStar()
 	{
@@ -546,7 +546,7 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void SkippingTheLastLevelLandsOnLevelOne()
 	{
-		Play(20, (GlobalVariables._iTotalCoins, 600));
+		Play(GlobalVariables._iTotalLevel, (GlobalVariables._iTotalCoins, 600));
 		FailThrice();
 		Run("click GameManager OnButtonClick Yes", "wait 5");
 		Assert.Equal("LevelSelectScene", Scene);

@@ -107,10 +107,10 @@ public class ServicesTests : GameTest
 		Assert.Equal(e_MENU_STATE.MAIN, GlobalVariables.mMenuState);
 
 		Run("click MenuHandler OnButtonClick Play", "wait 4");
-		SpriteRenderer[] icons = Enumerable.Range(1, 20).Select(i => GameObject.Find("Level" + i).GetComponent<SpriteRenderer>()).ToArray();
+		SpriteRenderer[] icons = Enumerable.Range(1, GlobalVariables._iTotalLevel).Select(i => GameObject.Find("Level" + i).GetComponent<SpriteRenderer>()).ToArray();
 		Assert.Equal(3, icons.Count(r => r.color.a == 1));
 		Run("click LevelSelectHandler OnButtonClick Shop", "wait 3", "click ShopPage OnShopButtonClick Levels", "wait 2");
-		Assert.Equal(20, PlayerPrefs.GetInt(Unlocked));
+		Assert.Equal(GlobalVariables._iTotalLevel, PlayerPrefs.GetInt(Unlocked));
 		Assert.All(icons, r => Assert.Equal(1, r.color.a));
 		Assert.Null(Text("ShopTitle"));
 		Assert.Null(Text("AllLevels"));
@@ -218,7 +218,7 @@ public class ServicesTests : GameTest
 
 		GoogleIAB.setTestPurchasesPaid(true);
 		Run("click LevelSelectHandler OnButtonClick AllLevels");
-		Assert.Equal(20, PlayerPrefs.GetInt(Unlocked));
+		Assert.Equal(GlobalVariables._iTotalLevel, PlayerPrefs.GetInt(Unlocked));
 		Assert.Contains(GSConfig.ACH_3, PlayGameServices.UnlockedAchievements);
 	}
 
