@@ -45,7 +45,7 @@ public class MenuPageAnimations : MonoBehaviour {
         _TitleAnimation[3].transform.localScale = Vector3.zero;
 
         yield return new WaitForSeconds(0.25f);
-        ButtonClickEffect _TitleScr = _TitleAnimation[0].gameObject.GetComponent<ButtonClickEffect>();
+        ButtonClickEffect _TitleScr = _TitleAnimation[0].GetComponent<ButtonClickEffect>();
         if (_TitleScr)
         {
             StartCoroutine(_TitleScr.FillEffect(0.0f, 1.0f, 0.25f, 0.0f, iTween.EaseType.linear));
@@ -122,7 +122,7 @@ public class MenuPageAnimations : MonoBehaviour {
         iTween.ScaleTo(_TitleAnimation[1], iTween.Hash("scale", Vector3.zero, "time", 0.15f, "delay", (0.2f), "easetype", iTween.EaseType.easeInElastic, "islocal", true));
 
         yield return new WaitForSeconds(0.35f);
-        ButtonClickEffect _TitleScr = _TitleAnimation[0].gameObject.GetComponent<ButtonClickEffect>();
+        ButtonClickEffect _TitleScr = _TitleAnimation[0].GetComponent<ButtonClickEffect>();
         if (_TitleScr)
         {
             StartCoroutine(_TitleScr.FillEffect(1.0f, 0.0f, 0.15f, 0.0f, iTween.EaseType.linear));

@@ -24,22 +24,22 @@ public class ShopPage : MonoBehaviour {
 
 	void SetCoinCountText()
 	{
-		_DisplayCoinCountText[0].GetComponent<Text>().text = GlobalVariables._iShop1.ToString();
-		_DisplayCoinCountText[1].GetComponent<Text>().text = GlobalVariables._iShop2.ToString();
-		_DisplayCoinCountText[2].GetComponent<Text>().text = GlobalVariables._iShop3.ToString();
-		_DisplayCoinCountText[3].GetComponent<Text>().text = GlobalVariables._iShop4.ToString();
-		_DisplayCoinCountText[4].GetComponent<Text>().text = GlobalVariables._iShop5.ToString();
+		_DisplayCoinCountText[0].text = GlobalVariables._iShop1.ToString();
+		_DisplayCoinCountText[1].text = GlobalVariables._iShop2.ToString();
+		_DisplayCoinCountText[2].text = GlobalVariables._iShop3.ToString();
+		_DisplayCoinCountText[3].text = GlobalVariables._iShop4.ToString();
+		_DisplayCoinCountText[4].text = GlobalVariables._iShop5.ToString();
 	}
 
 	void SetCost()
 	{
 		Debug.Log("SETTTT COST");
-		_DisplayCost[0].GetComponent<Text>().text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(6);
-		_DisplayCost[1].GetComponent<Text>().text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(0);
-		_DisplayCost[2].GetComponent<Text>().text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(1);
-		_DisplayCost[3].GetComponent<Text>().text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(2);
-		_DisplayCost[4].GetComponent<Text>().text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(3);
-		_DisplayCost[5].GetComponent<Text>().text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(4);
+		_DisplayCost[0].text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(6);
+		_DisplayCost[1].text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(0);
+		_DisplayCost[2].text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(1);
+		_DisplayCost[3].text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(2);
+		_DisplayCost[4].text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(3);
+		_DisplayCost[5].text = ExternalInterfaceHandler.Instance.getStringForBuyButtons(4);
 	}
 	void OnEnable () 
 	{
@@ -70,14 +70,14 @@ public class ShopPage : MonoBehaviour {
 		
 		iTween.ValueTo(this.gameObject,iTween.Hash("from", 0,"to", 0.5f, "time", 0.5f,"easetype",iTween.EaseType.easeInOutCirc, "onupdate","OnChnageVal","onupdatetarget",gameObject));
 		yield return new WaitForSeconds(0.1f);
-		ButtonClickEffect _TitleScr = _BG.gameObject.GetComponent<ButtonClickEffect>();
-		if(_TitleScr)
+		ButtonClickEffect _BGScr = _BG.GetComponent<ButtonClickEffect>();
+		if(_BGScr)
 		{
-			StartCoroutine(_TitleScr.FillEffect(0, 1, 0.25f, 0,iTween.EaseType.easeInOutCirc));
+			StartCoroutine(_BGScr.FillEffect(0, 1, 0.25f, 0,iTween.EaseType.easeInOutCirc));
 		}
 		yield return new WaitForSeconds(0.15f);
 		
-		iTween.MoveTo(_Title.gameObject,iTween.Hash("position", _titleOriginalPos,"time", 0.5f,"delay",0,"easetype", iTween.EaseType.easeOutBack,"islocal",true));
+		iTween.MoveTo(_Title,iTween.Hash("position", _titleOriginalPos,"time", 0.5f,"delay",0,"easetype", iTween.EaseType.easeOutBack,"islocal",true));
 		yield return new WaitForSeconds(0.15f);
 		
 		for(int i = 0; i < _popUpEffects.Length; i++)
@@ -113,12 +113,12 @@ public class ShopPage : MonoBehaviour {
 		}
 		
 		
-		iTween.MoveTo(_Title.gameObject,iTween.Hash("position", _titleStartPos,"time", 0.25f,"delay",0,"easetype", iTween.EaseType.easeInBack,"islocal",true));
+		iTween.MoveTo(_Title,iTween.Hash("position", _titleStartPos,"time", 0.25f,"delay",0,"easetype", iTween.EaseType.easeInBack,"islocal",true));
 		yield return new WaitForSeconds(0.15f);
-		ButtonClickEffect _TitleScr = _BG.gameObject.GetComponent<ButtonClickEffect>();
-		if(_TitleScr)
+		ButtonClickEffect _BGScr = _BG.GetComponent<ButtonClickEffect>();
+		if(_BGScr)
 		{
-			StartCoroutine(_TitleScr.FillEffect(1, 0, 0.15f, 0.0f,iTween.EaseType.easeInOutCirc));
+			StartCoroutine(_BGScr.FillEffect(1, 0, 0.15f, 0.0f,iTween.EaseType.easeInOutCirc));
 		}
 		yield return new WaitForSeconds(0.1f);
 		iTween.ValueTo(this.gameObject,iTween.Hash("from", 0.5f,"to", 0f, "time", 0.5f,"easetype",iTween.EaseType.easeInOutCirc, "onupdate","OnChnageVal","onupdatetarget",gameObject));
