@@ -12,7 +12,6 @@ public class CameraScript : MonoBehaviour
 	GameObject _cameraTarget1;
 	GameObject _cameraTarget2;
 	Transform _OriginalTarget;
-	Vector3 positionForCamera;
 	bool isAnimatinShowPlayArea;
 
 	// Use this for initialization
@@ -169,8 +168,7 @@ public class CameraScript : MonoBehaviour
 		else
 			random = 1;
 		// Requires an active object named CameraEndPoint.
-		positionForCamera = GameObject.Find("CameraEndPoint").transform.position;
-		transform.position = positionForCamera;
+		transform.position = GameObject.Find("CameraEndPoint").transform.position;
 	}
 
 	public void OnAnimationShowTriggerEnter()
@@ -184,8 +182,7 @@ public class CameraScript : MonoBehaviour
 		else
 			random = 1;
 		// Offsets are in the camera's own axes: 25 ahead, 3 down, 10 to a random side.
-		positionForCamera = transform.position+ transform.forward*25 + transform.up * -3 + transform.right * 10 * random;
-		transform.position = positionForCamera;
+		transform.position += transform.forward*25 + transform.up * -3 + transform.right * 10 * random;
 		Time.timeScale = 0.5f;
 		isAnimatinShowPlayArea = true;
 	}
