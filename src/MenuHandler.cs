@@ -120,12 +120,12 @@ public class MenuHandler : MonoBehaviour
         if (PlayerPrefs.GetInt(GlobalVariables._iUnlockedLevel) <= 2)
             return;
 
-        int _val = PlayerPrefs.GetInt(GlobalVariables._rateMenuCount) + 1;
-        PlayerPrefs.SetInt(GlobalVariables._rateMenuCount, _val);
+        int _visitCount = PlayerPrefs.GetInt(GlobalVariables._rateMenuCount) + 1;
+        PlayerPrefs.SetInt(GlobalVariables._rateMenuCount, _visitCount);
         int _status = PlayerPrefs.GetInt(GlobalVariables._rateStatus);
-        Debug.Log("Rate Count - " + _val + " STATUS " + _status);
+        Debug.Log("Rate Count - " + _visitCount + " STATUS " + _status);
 
-        if (_val != 0 && (_val % 3) == 0 && _status == 0)
+        if (_visitCount != 0 && (_visitCount % 3) == 0 && _status == 0)
         {
             ExternalInterfaceHandler.Instance.OnRate1();
         }
