@@ -159,7 +159,7 @@ public class CharacterControllerScript : MonoBehaviour {
                   
                     // While airborne after completion the character spins at 350 degrees per
                     // second around its up axis.
-                    _CharacerParent.transform.Rotate((Vector3.up) * Time.deltaTime * 350f);
+                    _CharacerParent.Rotate((Vector3.up) * Time.deltaTime * 350f);
 
                     _fNonGroundTime += Time.deltaTime;
                     if (GlobalVariables.mb_isGrounded)
@@ -192,7 +192,7 @@ public class CharacterControllerScript : MonoBehaviour {
                     if (!GlobalVariables.mb_IsRotatinInProgress)
                     {
                         GlobalVariables.mb_IsFlipInProgress = true;
-                        _CharacerParent.transform.Rotate(Vector3.forward * rotationDamp);
+                        _CharacerParent.Rotate(Vector3.forward * rotationDamp);
                     }
                 }
 
@@ -205,7 +205,7 @@ public class CharacterControllerScript : MonoBehaviour {
                     if (!GlobalVariables.mb_IsRotatinInProgress)
                     {
                         GlobalVariables.mb_IsFlipInProgress = true;
-                        _CharacerParent.transform.Rotate(Vector3.forward * -rotationDamp);
+                        _CharacerParent.Rotate(Vector3.forward * -rotationDamp);
                     }
 
                 }
@@ -217,7 +217,7 @@ public class CharacterControllerScript : MonoBehaviour {
                 if (!GlobalVariables.mb_IsFlipInProgress)
                 {
                     GlobalVariables.mb_IsRotatinInProgress = true;
-                    _CharacerParent.transform.Rotate(Vector3.up * rotationDamp);
+                    _CharacerParent.Rotate(Vector3.up * rotationDamp);
                 }
             }
 
@@ -225,7 +225,7 @@ public class CharacterControllerScript : MonoBehaviour {
             {
                 if (!GlobalVariables.mb_IsFlipInProgress)
                 {
-                    _CharacerParent.transform.Rotate(Vector3.up * -rotationDamp);
+                    _CharacerParent.Rotate(Vector3.up * -rotationDamp);
                     GlobalVariables.mb_IsRotatinInProgress = true;
                 }
             }
@@ -389,7 +389,7 @@ public class CharacterControllerScript : MonoBehaviour {
     /// </summary>
     void CalculateFlipValues()
     {
-        Vector3 _characterTargetRot = _CharacerParent.transform.localEulerAngles;
+        Vector3 _characterTargetRot = _CharacerParent.localEulerAngles;
 
         if (!isFlip)
         {
@@ -491,7 +491,7 @@ public class CharacterControllerScript : MonoBehaviour {
 
 	void CheckToPlayHitAnimation()
 	{
-		Vector3 characterAngle = _CharacerParent.transform.localEulerAngles;
+		Vector3 characterAngle = _CharacerParent.localEulerAngles;
 		// Landing more than 30 degrees off straight plays a jump reaction first and switches to
 		// skating after half a second.
 		if (characterAngle.y > 30 && characterAngle.y < 330)
@@ -516,7 +516,7 @@ public class CharacterControllerScript : MonoBehaviour {
 
     void ResetCharacterRotation()
     {
-        Vector3 _characterTargetRot = _CharacerParent.transform.localEulerAngles;
+        Vector3 _characterTargetRot = _CharacerParent.localEulerAngles;
       
 		//y-axis
 		if (_characterTargetRot.y % 360.0f != 0.0f && GlobalVariables.mb_isGrounded)
@@ -573,7 +573,7 @@ public class CharacterControllerScript : MonoBehaviour {
         _characterObjTargetRot.y = Mathf.SmoothDampAngle(_characterObjTargetRot.y, valueForXLean, ref xVelocity, Time.deltaTime * _fLeanSpeed);
         _CharacterObj.localEulerAngles = _characterObjTargetRot;
 
-        _CharacerParent.transform.localEulerAngles = _characterTargetRot;
+        _CharacerParent.localEulerAngles = _characterTargetRot;
     }
 
 	/// <summary>

@@ -79,7 +79,7 @@ public class Example3DObjectCharacter : MonoBehaviour
             xPos = (minXPos + (i * (xDist * swipeSmoothFactor))) - (swipeCtrl.smoothValue * swipeSmoothFactor * xDist);
             yPos = 0.4f * (1 - Mathf.Clamp(Mathf.Abs(i - swipeCtrl.smoothValue), 0.0f, 2.0f));
 			zPos = 0.005f * (110 - Mathf.Clamp(Mathf.Abs(i - swipeCtrl.smoothValue), 0.0f, 4.0f));
-			obj[i].transform.localPosition = new Vector3(xPos-1, yPos, zPos);
+			obj[i].localPosition = new Vector3(xPos-1, yPos, zPos);
         }
     }
 }

@@ -146,8 +146,8 @@ public class GameManager : MonoBehaviour
 
          if (!isTesting)
          {
-            PlayerObj.transform.position = InGameLevelManager.Instance._stPos.transform.position;
-             PlayerObj.transform.rotation = InGameLevelManager.Instance._stPos.transform.rotation;
+            PlayerObj.transform.position = InGameLevelManager.Instance._stPos.position;
+             PlayerObj.transform.rotation = InGameLevelManager.Instance._stPos.rotation;
          }
 
         UpdateTargetValues();
