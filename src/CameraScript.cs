@@ -51,8 +51,6 @@ public class CameraScript : MonoBehaviour
 		transform.position = target.position;
 	}
 
-	int introCount;
-	float _fIntroTimer;
 	float _fAnimationShowTimer;
 
 	//Handle Camera Attaching

@@ -12,7 +12,6 @@ public class Example3DObjectCharacter : MonoBehaviour
 
     private float swipeSmoothFactor = 1.0f;
     private float xDist;
-    private float xDistFactor;
 
 	[SerializeField]
 	private GameObject CameraObj;
@@ -24,7 +23,6 @@ public class Example3DObjectCharacter : MonoBehaviour
 	{
 		mee = this;
         xDist = maxXPos - minXPos;
-        xDistFactor = 1.0f / xDist;
 
         if (!swipeCtrl)
         {

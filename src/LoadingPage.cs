@@ -11,7 +11,6 @@ public class LoadingPage : MonoBehaviour
     int currentEnabledStunt = 0;
     public Image[] _StuntImgs;
     bool isChangeScene;
-    float timerVal;
 
     void Start()
     {
@@ -21,7 +20,6 @@ public class LoadingPage : MonoBehaviour
         GameObject dummy = new GameObject();
         iTween.MoveTo(dummy, iTween.Hash("x", 10, "time", 1f));
         isChangeScene = false;
-        timerVal = 0;
         _Instruction.text = getInstruction();
         // Loading is delayed two seconds so the tip and screen stay visible even when the load is
         // quick.

@@ -7,12 +7,10 @@ public class ObstaclesAnimationScript : MonoBehaviour {
 
 	[SerializeField]
     Material _arrowMat;
-    private int colorVal;
 
     [SerializeField]
     Color[] _colors;
 
-    float fTimer;
 	void Update () {
 	}
 }
