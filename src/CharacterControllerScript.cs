@@ -11,7 +11,6 @@ public class CharacterControllerScript : MonoBehaviour {
     public Animator _SelfAnim;
 
     Vector3 ForwardDirection;
-    bool isLeanAnimation = false;
     float valueForXLean = 0;
 
     public Transform _CharacerParent;
@@ -23,7 +22,6 @@ public class CharacterControllerScript : MonoBehaviour {
     float currentVelocity;
     public float speed = 10.0F;
 
-    private float jumpSpeed = 3;
     private float gravity = 6.0F;
 
     float v = 0;
@@ -254,7 +252,6 @@ public class CharacterControllerScript : MonoBehaviour {
 
         if (h > 0.25f || h < -0.25f)
         {
-            isLeanAnimation = true;
             if (h > 0.25f)
             {
                 valueForXLean = -15f;
@@ -267,7 +264,6 @@ public class CharacterControllerScript : MonoBehaviour {
         else
         {
             valueForXLean = 0f;
-            isLeanAnimation = false;
         }
 
         // Steering is only applied while heading is within 75 degrees of zero; beyond that the

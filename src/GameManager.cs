@@ -43,8 +43,6 @@ public class GameManager : MonoBehaviour
     public bool isTesting = false;
 
     //Stunts
-    private bool isStuntShowing = false;
-    private float _fTimerForStunt = 0f;
     #endregion
 
     #region UI Variables
@@ -867,8 +865,6 @@ public class GameManager : MonoBehaviour
         {
             string _stuntVal = string.Empty;
 
-            isStuntShowing = true;
-            _fTimerForStunt = 0f;
             GlobalVariables.mb_isStuntScoreAdded = true;
             int value = 0;
 
