@@ -103,11 +103,11 @@ public class BtnAct_AdsRelated : MonoBehaviour
 		FB.Login("public_profile,email",null);
 	}
 
-	public void Call_RewardVideo(int Count)
+	public void Call_RewardVideo(int rewardType)
 	{
 		// The type is stored before the video is shown, so anything that reads
 		// SelectedRewardVideoType afterwards sees this button's value.
-		GoogleMobileAdsDemoScript.myScript.SelectedRewardVideoType = Count;
+		GoogleMobileAdsDemoScript.myScript.SelectedRewardVideoType = rewardType;
 		GoogleMobileAdsDemoScript.myScript.ShowRewardBasedVideo ();
 	}
 

@@ -55,11 +55,11 @@ public class Example3DObjectCharacter : MonoBehaviour
 		}
 		for (int i = 0; i < obj.Length; i++)
 		{
-			SpriteRenderer tempObj = obj[i].gameObject.GetComponent<SpriteRenderer>();
+			SpriteRenderer levelSprite = obj[i].gameObject.GetComponent<SpriteRenderer>();
 			if(i < _EnabledLevelsCount)
-				tempObj.color = new Color(1,1,1);
+				levelSprite.color = new Color(1,1,1);
 			else
-				tempObj.color = new Color(1,1,1,0.5f);
+				levelSprite.color = new Color(1,1,1,0.5f);
 		}
 
 	}
