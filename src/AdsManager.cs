@@ -11,7 +11,7 @@ public class AdsManager : MonoBehaviour
     /// Holds the level from the latest ad call. The delayed callbacks read it when they fire, so a
     /// newer call made during the delay changes the level they report.
     /// </summary>
-    int LevelCount = 0;
+    int lastAdLevel = 0;
 
     void Awake()
     {
@@ -46,7 +46,7 @@ public class AdsManager : MonoBehaviour
     {
 		if(Application.platform == RuntimePlatform.Android)
         {
-			LevelCount = CurrentLevel;
+			lastAdLevel = CurrentLevel;
 			// A missing or destroyed gameConfigs.mee skips the ad without error.
 			if (gameConfigs.mee)
             {
@@ -58,7 +58,7 @@ public class AdsManager : MonoBehaviour
     {
 		if(Application.platform == RuntimePlatform.Android)
         {
-			LevelCount = CurrentLevel;
+			lastAdLevel = CurrentLevel;
 			if (gameConfigs.mee)
             {
 				gameConfigs.mee.runActions(gameConfigs.INGAME_page, CurrentLevel);
@@ -69,7 +69,7 @@ public class AdsManager : MonoBehaviour
     {
 		if(Application.platform == RuntimePlatform.Android)
         {
-			LevelCount = CurrentLevel;
+			lastAdLevel = CurrentLevel;
 			// Runs after LcAdDelay seconds. Invoke looks the method up by its name string, so
 			// renaming LC_WITH_DELAY stops the ad without a compile error.
 			Invoke("LC_WITH_DELAY", gameConfigs.LcAdDelay);
@@ -79,7 +79,7 @@ public class AdsManager : MonoBehaviour
     {
 		if(Application.platform == RuntimePlatform.Android)
         {
-			LevelCount = CurrentLevel;
+			lastAdLevel = CurrentLevel;
 			Invoke("LF_WITH_DELAY", gameConfigs.LfAdDelay);
         }
     }
@@ -88,7 +88,7 @@ public class AdsManager : MonoBehaviour
     
 		if (gameConfigs.mee)
             {
-			gameConfigs.mee.runActions(gameConfigs.LEVELCOMPLETE_page, LevelCount);
+			gameConfigs.mee.runActions(gameConfigs.LEVELCOMPLETE_page, lastAdLevel);
             }
     
     }
@@ -97,7 +97,7 @@ public class AdsManager : MonoBehaviour
        
 		if (gameConfigs.mee)
             {
-			gameConfigs.mee.runActions(gameConfigs.LEVELFAIL_page, LevelCount);
+			gameConfigs.mee.runActions(gameConfigs.LEVELFAIL_page, lastAdLevel);
             }
        
     }
